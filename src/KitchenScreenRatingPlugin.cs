@@ -3,8 +3,6 @@ using System.Windows;
 using System.Threading.Tasks;
 using Resto.Front.Api;
 using Resto.Front.Api.Attributes;
-using Resto.Front.Api.Attributes.JetBrains;
-using Resto.Front.Api.UI;
 using LormeDor.Front.Plugin.KitchenScreenRating.Properties;
 using LormeDor.Front.UI;
 using LormeDor.Front.Plugin.KitchenScreenRating.DTOs;
