@@ -41,7 +41,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// </summary>
         public static async Task Ws()
         {
-            Uri uri = new Uri("wss://service.example/dashboard");
+            Uri uri = new Uri(Properties.Settings.Default.DashboardUrl);
             var socket = new SocketIOClient.SocketIO(uri, new SocketIOClient.SocketIOOptions
             {
                 EIO = 4,

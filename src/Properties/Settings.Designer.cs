@@ -24,5 +24,17 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating.Properties {
                 this["KitchenId"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("wss://service.example/dashboard")]
+        public string DashboardUrl {
+            get {
+                return ((string)(this["DashboardUrl"]));
+            }
+            set {
+                this["DashboardUrl"] = value;
+            }
+        }
     }
 }
