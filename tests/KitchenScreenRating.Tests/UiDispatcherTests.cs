@@ -12,7 +12,6 @@ namespace KitchenScreenRating.Tests
         {
             var order = new List<int>();
             var threads = new List<Thread>();
-            var states = new List<ApartmentState>();
             var done = new ManualResetEvent(false);
 
             for (int i = 0; i < 3; i++)
@@ -22,7 +21,6 @@ namespace KitchenScreenRating.Tests
                 {
                     order.Add(n);
                     threads.Add(Thread.CurrentThread);
-                    states.Add(Thread.CurrentThread.GetApartmentState());
                 });
             }
             UiDispatcher.DispatcherCallback(() => done.Set());
@@ -31,7 +29,7 @@ namespace KitchenScreenRating.Tests
             Assert.Equal(new[] { 0, 1, 2 }, order);
             Assert.All(threads, t => Assert.Same(threads[0], t));
             Assert.NotSame(Thread.CurrentThread, threads[0]);
-            Assert.All(states, s => Assert.Equal(ApartmentState.STA, s));
+            Assert.Equal(ApartmentState.STA, threads[0].GetApartmentState());
         }
     }
 }
