@@ -67,6 +67,15 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
 
         public void Dispose()
         {
+            // Queued after the windows' creation on the same dispatcher, so both exist here.
+            UiDispatcher.DispatcherCallback(new Action(() => {
+                dialog.Close();
+                button.Close();
+            }));
+            while (subscriptions.Count > 0)
+            {
+                subscriptions.Pop().Dispose();
+            }
             PluginContext.Log.Info("Disposing plugin");
         }
 

@@ -363,35 +363,39 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// <summary>
         /// Samples four points on row 840 one after another. Each sample is followed by a queued
         /// check that hides the window unless that point had the marker colour, so the window stays
-        /// only when all four matched. The queued checks read BlockWindow later, so a later sample
-        /// can overwrite it before an earlier check runs.
+        /// only when all four matched. Each check reads the flag as it was right after its own
+        /// sample, not BlockWindow, which later samples overwrite.
         /// </summary>
         private void CollectionChanged(Object obj)
         {
             GetDesktopColor(50, 840);
+            bool blockWindow1 = BlockWindow;
             UiDispatcher.DispatcherCallback(new Action(() => {
-                if (!BlockWindow)
+                if (!blockWindow1)
                 {
                     Hide();
                 }
             }));
             GetDesktopColor(390, 840);
+            bool blockWindow2 = BlockWindow;
             UiDispatcher.DispatcherCallback(new Action(() => {
-                if (!BlockWindow)
+                if (!blockWindow2)
                 {
                     Hide();
                 }
             }));
             GetDesktopColor(800, 840);
+            bool blockWindow3 = BlockWindow;
             UiDispatcher.DispatcherCallback(new Action(() => {
-                if (!BlockWindow)
+                if (!blockWindow3)
                 {
                     Hide();
                 }
             }));
             GetDesktopColor(1460, 840);
+            bool blockWindow4 = BlockWindow;
             UiDispatcher.DispatcherCallback(new Action(() => {
-                if (!BlockWindow)
+                if (!blockWindow4)
                 {
                     Hide();
                 }

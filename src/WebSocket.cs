@@ -76,7 +76,14 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             socket.OnConnected += (async (sender, e) =>
             {
                 var obj = new KitchenIdDto { kitchen_id = Id };
-                await socket.EmitAsync("connection_success", obj);
+                try
+                {
+                    await socket.EmitAsync("connection_success", obj);
+                }
+                catch (Exception ex)
+                {
+                    PluginContext.Log.Error("connection_success not sent: " + ex);
+                }
             });
 
 
@@ -99,8 +106,9 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         }
 
         /// <summary>
-        /// async void so it fits the event signature; an exception after the await is not observed
-        /// by the caller.
+        /// async void so it fits the event signature; the caller can't observe an exception, so a
+        /// failed emit is caught and logged here. The handlers are added before the emit, so the
+        /// server's answer to it is kept.
         /// </summary>
         private static async void Socket_OnConnected(object sender, EventArgs e)
         {
@@ -110,8 +118,6 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             // the next line throw.
             var socket = sender as SocketIOClient.SocketIO;
             PluginContext.Log.Info("Socket.Id:" + socket.Id);
-            var obj = new KitchenIdDto { kitchen_id = Id };
-            await socket.EmitAsync("connection_success", obj);
             // Handlers are added on every connect, so after a reconnect each event is handled once
             // per connection made.
             socket.On("audit_updated_event", response =>
@@ -140,6 +146,15 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             {
                 CsrResponse = response.GetValue<Root12>();
             });
+            var obj = new KitchenIdDto { kitchen_id = Id };
+            try
+            {
+                await socket.EmitAsync("connection_success", obj);
+            }
+            catch (Exception ex)
+            {
+                PluginContext.Log.Error("connection_success not sent: " + ex);
+            }
         }
     }
 }
