@@ -33,7 +33,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
 
         public static Revenue RevenueResponse;
 
-        public static Root12 CsrResponse;
+        public static CsrUpdatedEvent CsrResponse;
 
         /// <summary>
         /// Builds the socket, wires handlers and awaits the first connection; event handlers keep
@@ -144,7 +144,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             });
             socket.On("csr_updated_event", response =>
             {
-                CsrResponse = response.GetValue<Root12>();
+                CsrResponse = response.GetValue<CsrUpdatedEvent>();
             });
             var obj = new KitchenIdDto { kitchen_id = Id };
             try

@@ -61,7 +61,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating.DTOs
     /// <summary>
     /// Payload of csr_updated_event; the current and previous lists hold one entry per area.
     /// </summary>
-    public class Root12
+    public class CsrUpdatedEvent
     {
         public int kitchen_id { get; set; }
         public List<CurrentCsr> current_csr { get; set; }
