@@ -24,7 +24,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         private string midTime;
         private string revenueRate;
 
-        private string ato;
+        private string atoRate;
         private string dateAto;
 
 
@@ -32,21 +32,13 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         private Brush reviewBack;
         private Brush cpDataText;
 
-        /// <summary>
-        /// The field names do not match the property names: visibility backs Glass2Visibility,
-        /// visibility2 backs Fearful2Visibility and visibility3 backs Neutral2Visibility.
-        /// </summary>
-        private Visibility visibility;
-        private Visibility visibility2;
-        private Visibility visibility3;
+        private Visibility glass2Visibility;
+        private Visibility fearful2Visibility;
+        private Visibility neutral2Visibility;
 
-        /// <summary>
-        /// These back the audit icon row: visibilityAto backs FearfulVisibility, visibilityAto2
-        /// backs NeutralVisibility and visibilityAto3 backs GlassVisibility.
-        /// </summary>
-        private Visibility visibilityAto;
-        private Visibility visibilityAto2;
-        private Visibility visibilityAto3;
+        private Visibility fearfulVisibility;
+        private Visibility neutralVisibility;
+        private Visibility glassVisibility;
 
         private Visibility goldVisibility;
         private Visibility silVisibility;
@@ -89,28 +81,28 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// </summary>
         public Visibility FearfulVisibility
         {
-            get { return visibilityAto; }
+            get { return fearfulVisibility; }
             set
             {
-                visibilityAto = value;
+                fearfulVisibility = value;
                 OnPropertyChanged();
             }
         }
         public Visibility NeutralVisibility
         {
-            get { return visibilityAto2; }
+            get { return neutralVisibility; }
             set
             {
-                visibilityAto2 = value;
+                neutralVisibility = value;
                 OnPropertyChanged();
             }
         }
         public Visibility GlassVisibility
         {
-            get { return visibilityAto3; }
+            get { return glassVisibility; }
             set
             {
-                visibilityAto3 = value;
+                glassVisibility = value;
                 OnPropertyChanged();
             }
         }
@@ -120,30 +112,30 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// </summary>
         public Visibility Fearful2Visibility
         {
-            get { return visibility2; }
+            get { return fearful2Visibility; }
             set
             {
-                visibility2 = value;
+                fearful2Visibility = value;
                 OnPropertyChanged();
             }
         }
 
         public Visibility Neutral2Visibility
         {
-            get { return visibility3; }
+            get { return neutral2Visibility; }
             set
             {
-                visibility3 = value;
+                neutral2Visibility = value;
                 OnPropertyChanged();
             }
         }
 
         public Visibility Glass2Visibility
         {
-            get { return visibility; }
+            get { return glass2Visibility; }
             set
             {
-                visibility = value;
+                glass2Visibility = value;
                 OnPropertyChanged();
             }
         }
@@ -195,10 +187,10 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         }
         public string ATORate
         {
-            get { return ato; }
+            get { return atoRate; }
             set
             {
-                ato = value;
+                atoRate = value;
                 OnPropertyChanged();
             }
         }
