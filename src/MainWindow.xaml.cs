@@ -88,7 +88,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
 
 
                 //Внутренние переменные для используемые в информеции
-                WPFNotify dataC = ((WPFNotify)Resources["Test123"]);
+                WPFNotify dataC = (WPFNotify)Resources["ViewModel"];
 
                 List<RecentOrderClosed> list = WebSocket.OrderClosedResponse.recent_orders;
 

@@ -8,7 +8,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
 {
     /// <summary>
     /// View model for the overlay window; MainWindow.xaml creates the single instance as the
-    /// resource "Test123", and every setter raises PropertyChanged so the bindings there refresh.
+    /// resource "ViewModel", and every setter raises PropertyChanged so the bindings there refresh.
     /// </summary>
     class WPFNotify : INotifyPropertyChanged
     {
