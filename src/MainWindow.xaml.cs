@@ -98,7 +98,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                 DateTime creationData = WebSocket.AuditResponse.current_audit.creation_date;
 
                //Внутренние переменные для соьлюдения условия
-                int current_kitIdData = WebSocket.RevenueResponse.current.kitchen_id;
+                int revenueKitchenId = WebSocket.RevenueResponse.current.kitchen_id;
 
                 double revenueData = WebSocket.RevenueResponse.current.value;
                 int rating = WebSocket.RevenueResponse.current.rating;
@@ -149,7 +149,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                     check++;
                 }
 
-                var reviewcount2 = 0;
+                var reviewCount = 0;
 
 
                 // Its own try so a missing review list is logged but the satisfaction, audit and
@@ -159,7 +159,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                     foreach (var val in WebSocket.ReviewInitResponse.reviews)
                     {
                         // Only the first review is shown; later ones are counted but ignored.
-                        if (reviewcount2 == 0)
+                        if (reviewCount == 0)
                         {
                             dataC.Review1 = $"Отзыв от {val.creation_date} \r\n {val.text}";
 
@@ -173,7 +173,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                                 dataC.ReviewBack = Brushes.LightGreen;
                             }
                         }
-                        reviewcount2++;
+                        reviewCount++;
                     }
                 }
                 catch (Exception ex)
@@ -188,9 +188,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                 {
                     if (val.area == "KITCHEN")
                     {
-                        string test = $"{val.value}%";
-
-                        dataC.CpData = test;
+                        dataC.CpData = $"{val.value}%";
                         string cp_level = val.perform_status;
 
                         if (cp_level == "OK")
@@ -259,7 +257,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                 // The medal row is updated only when the revenue entry belongs to this kitchen,
                 // going by the KitchenId setting. Rating 1 to 3 shows one medal, above 3 shows
                 // none, and 0 or less leaves the current state.
-                if (current_kitIdData == KitchenId)
+                if (revenueKitchenId == KitchenId)
                 {
                     if (rating == 1)
                     {
