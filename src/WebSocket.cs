@@ -1,11 +1,7 @@
 using LormeDor.Front.Plugin.KitchenScreenRating.DTOs;
 using Resto.Front.Api;
 using System;
-using System.Net.WebSockets;
 using System.Threading.Tasks;
-using System.Timers;
-using System.Windows.Forms;
-using static System.Collections.Specialized.BitVector32;
 
 namespace LormeDor.Front.Plugin.KitchenScreenRating
 {
@@ -127,10 +123,8 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             });
             socket.On("review_init", response =>
             {
-                var args = response.GetValue<ReviewInit>();
-                
-                ReviewInitResponse = args;
-                
+                ReviewInitResponse = response.GetValue<ReviewInit>();
+
             });
             socket.On("order_closed", response =>
             {
