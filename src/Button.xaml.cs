@@ -18,17 +18,16 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         public static MainWindow dialog { get; set; }
         Point startPoint;
         /// <summary>
-        /// These give the primary screen size in device-independent units, not the size of this
-        /// window.
+        /// The primary screen size in device-independent units.
         /// </summary>
-        private double WindowHeight => System.Windows.SystemParameters.PrimaryScreenHeight;
-        private double WindowWidth => System.Windows.SystemParameters.PrimaryScreenWidth;
+        private double ScreenHeight => System.Windows.SystemParameters.PrimaryScreenHeight;
+        private double ScreenWidth => System.Windows.SystemParameters.PrimaryScreenWidth;
 
         public Button()
         {
             try
             {
-                PluginContext.Log.Info("Высота окна:" + WindowHeight.ToString() + " Ширина окна:" + WindowWidth.ToString());
+                PluginContext.Log.Info("Высота окна:" + ScreenHeight.ToString() + " Ширина окна:" + ScreenWidth.ToString());
                 InitializeComponent();
              
                 dialog = KitchenScreenRatingPlugin.dialog;
@@ -41,14 +40,14 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             }
         }
 
-        public void SetAlertState()
+        public void PlaceOnScreen()
         {
 
             // For example, on a 1920 by 1080 screen: Left is about 1829, Height is about 93.9, and
             // Top is 1080 - 93.9 - 790, about 196.
-            Left = WindowWidth / 1.05;
-            Height = WindowHeight / 11.5;
-            Top = WindowHeight - Height - 790;
+            Left = ScreenWidth / 1.05;
+            Height = ScreenHeight / 11.5;
+            Top = ScreenHeight - Height - 790;
 
         }
         private void Btn_Click(object sender, RoutedEventArgs e)

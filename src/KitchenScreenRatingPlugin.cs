@@ -44,8 +44,8 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                     button = new Button();
                     button.Visibility = Visibility.Visible;
                     // Places and sizes the button from the primary screen size;
-                    // Button.SetAlertState gives the numbers.
-                    button.SetAlertState();
+                    // Button.PlaceOnScreen gives the numbers.
+                    button.PlaceOnScreen();
                 
                 }));
 
