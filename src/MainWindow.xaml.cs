@@ -27,7 +27,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// Both timers are static, so a second MainWindow would replace these references and leave
         /// the first pair running unreferenced.
         /// </summary>
-        public static Timer CheckConnection;
+        public static Timer CheckScreen;
 
         public static Timer CheckInfo;
 
@@ -62,7 +62,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
                 InitializeComponent();
                 // The screen check first runs after 1 s and the data refresh after 10 s, both then
                 // every 20 s on thread-pool threads rather than the UI thread.
-                CheckConnection = new Timer(CollectionChanged, null, 1000, TimerCallBackTimeOut);
+                CheckScreen = new Timer(AutoHide, null, 1000, TimerCallBackTimeOut);
 
                 CheckInfo = new Timer(Info, null, 10000, TimerCallBackTimeOut);
                
@@ -364,7 +364,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         /// only when all four matched. Each check reads the flag as it was right after its own
         /// sample, not BlockWindow, which later samples overwrite.
         /// </summary>
-        private void CollectionChanged(Object obj)
+        private void AutoHide(Object obj)
         {
             GetDesktopColor(50, 840);
             bool blockWindow1 = BlockWindow;
