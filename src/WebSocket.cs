@@ -69,18 +69,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
 
             // Second emit of the kitchen id on every connect, in addition to the one in
             // Socket_OnConnected.
-            socket.OnConnected += (async (sender, e) =>
-            {
-                var obj = new KitchenIdDto { kitchen_id = Id };
-                try
-                {
-                    await socket.EmitAsync("connection_success", obj);
-                }
-                catch (Exception ex)
-                {
-                    PluginContext.Log.Error("connection_success not sent: " + ex);
-                }
-            });
+            socket.OnConnected += (async (sender, e) => await SendKitchenId(socket));
 
 
 
@@ -102,8 +91,7 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
         }
 
         /// <summary>
-        /// async void so it fits the event signature; the caller can't observe an exception, so a
-        /// failed emit is caught and logged here. The handlers are added before the emit, so the
+        /// async void so it fits the event signature. The handlers are added before the emit, so the
         /// server's answer to it is kept.
         /// </summary>
         private static async void Socket_OnConnected(object sender, EventArgs e)
@@ -140,6 +128,15 @@ namespace LormeDor.Front.Plugin.KitchenScreenRating
             {
                 CsrResponse = response.GetValue<CsrUpdatedEvent>();
             });
+            await SendKitchenId(socket);
+        }
+
+        /// <summary>
+        /// Sends connection_success with this kitchen's id; a failed emit is logged, since the
+        /// connect handlers that call it are async void and nothing would observe it.
+        /// </summary>
+        private static async Task SendKitchenId(SocketIOClient.SocketIO socket)
+        {
             var obj = new KitchenIdDto { kitchen_id = Id };
             try
             {
